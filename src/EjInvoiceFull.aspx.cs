@@ -45,6 +45,7 @@ public partial class EjInvoiceFull : System.Web.UI.Page
 {
     POSMySQL.POSControl.CDBUtil getInit = new POSMySQL.POSControl.CDBUtil();
     MySql.Data.MySqlClient.MySqlConnection Coninit = new MySql.Data.MySqlClient.MySqlConnection();
+    CrystalDecisions.CrystalReports.Engine.ReportDocument cryrpt;
     public string script = "";
 
     protected void Page_Load(object sender, System.EventArgs e)
@@ -103,7 +104,7 @@ public partial class EjInvoiceFull : System.Web.UI.Page
         myTable = FillTable(cmd);
         if (myTable.Rows.Count > 0)
         {
-            CrystalDecisions.CrystalReports.Engine.ReportDocument cryrpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+            cryrpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
             cryrpt.Load(Server.MapPath("../Crystalreport/FullInvoice.rpt"));
             DataTable myTableDetail = new DataTable("dtOrderDetail");
             sql = " select * from EPrintFullTaxInvoiceOrderDetail where FullTaxInvoiceID = @invoiceID";
@@ -151,7 +152,6 @@ public partial class EjInvoiceFull : System.Web.UI.Page
             }
             DateTime inno;
             inno = Convert.ToDateTime(myTable.Rows[0]["InvoiceDate"].ToString());
-            inno = inno.ToUniversalTime();
             cryrpt.SetParameterValue("InvoiceDate", inno.ToString("dd MMM yyyy", new CultureInfo("th-TH")));
 
             if (lang == 2)
@@ -244,6 +244,11 @@ public partial class EjInvoiceFull : System.Web.UI.Page
     {
         base.OnUnload(e);
         Coninit.Close();
+        if (cryrpt != null)
+        {
+            cryrpt.Close();
+            cryrpt.Dispose();
+        }
     }
 
 }

@@ -9,7 +9,7 @@ using CrystalDecisions.CrystalReports.Engine;
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
-    public class ReportDocument
+    public class ReportDocument : System.IDisposable
     {
         public string FileName { get; private set; }
         public DataTable DataSource { get; private set; }
@@ -32,6 +32,18 @@ namespace CrystalDecisions.CrystalReports.Engine
         public void SetParameterValue(string name, object val)
         {
             Parameters[name] = val;
+        }
+
+        public void Close()
+        {
+            FileName = null;
+            DataSource = null;
+            Parameters.Clear();
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
     }
 }

@@ -4,7 +4,8 @@ cd "$(dirname "$0")/.."
 RUN=${RUN:-/var/tmp/ejinvoice}
 WEB_PORT=${WEB_PORT:-8080}
 dotnet build -nologo -v q || exit 1
-bash start.sh || exit 1
+# the server runs in Thai time, ahead of UTC
+TZ=Asia/Bangkok bash start.sh || exit 1
 mariadb -S "$RUN/db.sock" pos <tests/rows.sql || exit 1
 passed=0
 failed=0

@@ -7,39 +7,11 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-
-
-
 using System.Data.SqlClient;
-
-
-
-
-
 using System.Data.OleDb;
-
-
-
-
-
-
-
 using System.Data.SqlTypes;
-
-
-
-
-
-using System.Data;
-
-
-
-
-
 using System.Globalization;
-
 using CrystalDecisions.Web;
-
 
 public partial class EjInvoiceFull : System.Web.UI.Page
 {

@@ -72,19 +72,17 @@ public partial class EjInvoiceFull : System.Web.UI.Page
         cmd.Parameters.AddWithValue("@comid", comid);
         cmd.Parameters.AddWithValue("@tranID", tranID);
         cmd.Parameters.AddWithValue("@fulltaxID", fulltaxID);
-        DataTable myTable = new DataTable();
-        myTable = FillTable(cmd);
+        DataTable myTable = FillTable(cmd);
         if (myTable.Rows.Count > 0)
         {
             cryrpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
             cryrpt.Load(Server.MapPath("../Crystalreport/FullInvoice.rpt"));
-            DataTable myTableDetail = new DataTable("dtOrderDetail");
             sql = " select * from EPrintFullTaxInvoiceOrderDetail where FullTaxInvoiceID = @invoiceID";
             sql += " and FullTaxInvoiceComputerID = @invoiceComputerID";
             cmd = new MySql.Data.MySqlClient.MySqlCommand(sql, Coninit);
             cmd.Parameters.AddWithValue("@invoiceID", myTable.Rows[0]["FullTaxInvoiceID"]);
             cmd.Parameters.AddWithValue("@invoiceComputerID", myTable.Rows[0]["FullTaxInvoiceComputerID"]);
-            myTableDetail = FillTable(cmd);
+            DataTable myTableDetail = FillTable(cmd);
             cryrpt.SetDataSource(myTableDetail);
 
             cryrpt.SetParameterValue("FullTaxReceiptNo", myTable.Rows[0]["FullTaxReceiptNo"].ToString());
@@ -122,8 +120,7 @@ public partial class EjInvoiceFull : System.Web.UI.Page
                 cryrpt.SetParameterValue("Tax7", " ");
                 cryrpt.SetParameterValue("Tax0", " ");
             }
-            DateTime inno;
-            inno = Convert.ToDateTime(myTable.Rows[0]["InvoiceDate"].ToString());
+            DateTime inno = Convert.ToDateTime(myTable.Rows[0]["InvoiceDate"].ToString());
             cryrpt.SetParameterValue("InvoiceDate", inno.ToString("dd MMM yyyy", new CultureInfo("th-TH")));
 
             if (lang == 2)

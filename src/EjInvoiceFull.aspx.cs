@@ -120,8 +120,8 @@ public partial class EjInvoiceFull : System.Web.UI.Page
                 cryrpt.SetParameterValue("Tax7", " ");
                 cryrpt.SetParameterValue("Tax0", " ");
             }
-            DateTime inno = Convert.ToDateTime(myTable.Rows[0]["InvoiceDate"].ToString());
-            cryrpt.SetParameterValue("InvoiceDate", inno.ToString("dd MMM yyyy", new CultureInfo("th-TH")));
+            DateTime invoiceDate = Convert.ToDateTime(myTable.Rows[0]["InvoiceDate"].ToString());
+            cryrpt.SetParameterValue("InvoiceDate", invoiceDate.ToString("dd MMM yyyy", new CultureInfo("th-TH")));
 
             if (lang == 2)
             {
